@@ -11,7 +11,7 @@ public class EnemyWavesScript : MonoBehaviour
     /// </summary>
     private int totalEnemies = 99999;
     /// <summary>
-    /// Each entry is one spawn: 1 picks enemyLevel1 and 2 picks enemyLevel2. The array length is
+    /// Each entry is one spawn: 1 picks enemyLevel1, 2 enemyLevel2 and 3 enemyLevel3. The array length is
     /// the wave's enemy count.
     /// </summary>
     private int[] firstWaveEnemies = {1, 1, 1, 1, 2, 1, 1, 1, 1, 3};
@@ -55,7 +55,11 @@ public class EnemyWavesScript : MonoBehaviour
                 totalEnemies = secondWaveEnemies.Length;
                 enemies = secondWaveEnemies;
                 break;
-            // Any wave number other than 1 or 2 gives an empty wave.
+            case 3:
+                totalEnemies = thirdWaveEnemies.Length;
+                enemies = thirdWaveEnemies;
+                break;
+            // Any wave number other than 1, 2 or 3 gives an empty wave.
             default:
                 totalEnemies = 0;
                 enemies = new int[0];
@@ -67,7 +71,7 @@ public class EnemyWavesScript : MonoBehaviour
         PrepareWave();
         for (int i = 0; i < totalEnemies; i++)
         {
-            // Values other than 1 or 2 spawn nothing but still take a 0.5 s slot.
+            // Values other than 1, 2 or 3 spawn nothing but still take a 0.5 s slot.
             switch (enemies[i])
             {
                 case 1:
@@ -79,6 +83,11 @@ public class EnemyWavesScript : MonoBehaviour
                     GameObject g2=Instantiate(enemyLevel2, new Vector3(0f,0f,0f), Quaternion.identity);
                     (g2.transform).SetParent(folderEnnemy);
                     g2.GetComponent<FollowPath>().SetPath(_path);
+                    break;
+                case 3:
+                    GameObject g3=Instantiate(enemyLevel3, new Vector3(0f,0f,0f), Quaternion.identity);
+                    (g3.transform).SetParent(folderEnnemy);
+                    g3.GetComponent<FollowPath>().SetPath(_path);
                     break;
             
             }
