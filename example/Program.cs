@@ -47,8 +47,9 @@ public static class Player
                 Press(key);
                 return true;
             case "hold" when w.Length == 3 && Enum.TryParse(w[1], out KeyCode key):
+                float seconds = F(2);
                 Input.Press(key);
-                Wait(F(2));
+                Wait(seconds);
                 Input.Release(key);
                 return true;
             case "mouse" when w.Length == 3:
