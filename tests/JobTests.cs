@@ -302,7 +302,7 @@ public class JobTests
     {
         Player.Open("GameScene");
         Play("wait 0.2", "key A", "key A", "wait 3.5");
-        Assert.True(Find<Spawner>() != null && Object.FindObjectsOfType<Spawner>()[1].isWaveFinish);
+        Assert.True(Object.FindObjectsOfType<Spawner>()[1].isWaveFinish);
         Assert.Null(GameObject.Find("Message"));
         Until(() => GameObject.Find("Message") != null);
         Assert.Equal("Vague 1 complétée !", Text("Message"));
