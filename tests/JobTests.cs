@@ -191,6 +191,7 @@ public class JobTests
             fire.GetComponent<projectileBehavior>().setFocus(enemy.gameObject);
             Play("wait 0.04");
         }
+        Assert.False(enemy == null);
         Assert.Equal(2 * 0.81f, enemy.GetComponent<FollowPath>().getSpeed(), 0.001f);
         enemy.ReceiveDamage(-5);
         enemy.ReceiveDamage(10);
