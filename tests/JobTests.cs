@@ -180,7 +180,7 @@ public class JobTests
     }
 
     [Fact]
-    public void AFireHitDealsFiveLessAndSlowsByATenthWhileNoDamageAtAllIsIgnored()
+    public void AFireHitDealsFiveLessAndSlowsByATenthWhileNegativeDamageIsIgnored()
     {
         Player.Open("GameScene");
         Play("wait 0.2", "key A", "wait 1.5");
