@@ -37,13 +37,9 @@ public static class Scenes
         Add<Move>(body, ("_speed", 0.5f), ("_speedRotation", 2f), ("_head", head.transform));
         Add<LoadScene>(Obj("Scenes"));
 
-        // Prefabs stay out of play under an inactive holder.
-        Transform prefabs = Obj("Prefabs").transform;
-        prefabs.gameObject.SetActive(false);
-        GameObject explosion = Obj("Explosion", prefabs);
-        GameObject ennemi1 = Enemy("Ennemi1", prefabs, 10, 10, 10, 3f, explosion);
-        GameObject ennemi2 = Enemy("Ennemi2", prefabs, 30, 20, 20, 2f, explosion);
-        GameObject ennemi3 = Enemy("Ennemi3", prefabs, 50, 30, 30, 1.5f, explosion);
+        Transform prefabs = Prefabs();
+        GameObject[] ennemies = Enemies(prefabs, "Ennemi");
+        GameObject ennemi1 = ennemies[0], ennemi2 = ennemies[1], ennemi3 = ennemies[2];
         GameObject projectile = Projectile("Projectile", prefabs, 10, false);
         Projectile("ProjectileFeu", prefabs, 15, true);
         GameObject tower = Obj("Tour", prefabs);
@@ -90,13 +86,9 @@ public static class Scenes
 
     static void PrototypeScene()
     {
-        Transform prefabs = Obj("Prefabs").transform;
-        prefabs.gameObject.SetActive(false);
-        GameObject explosion = Obj("Explosion", prefabs);
-        Add<EnemyWavesScript>(Obj("Vagues"),
-            ("enemyLevel1", Enemy("Niveau1", prefabs, 10, 10, 10, 3f, explosion)),
-            ("enemyLevel2", Enemy("Niveau2", prefabs, 30, 20, 20, 2f, explosion)),
-            ("enemyLevel3", Enemy("Niveau3", prefabs, 50, 30, 30, 1.5f, explosion)),
+        Transform prefabs = Prefabs();
+        GameObject[] levels = Enemies(prefabs, "Niveau");
+        Add<EnemyWavesScript>(Obj("Vagues"), ("enemyLevel1", levels[0]), ("enemyLevel2", levels[1]), ("enemyLevel3", levels[2]),
             ("_path", MakePath()), ("folderEnnemy", Obj("Ennemis").transform));
         GameObject ennemi = Obj("Ennemi", prefabs);
         Add<ennemyMoving>(ennemi);
@@ -120,6 +112,26 @@ public static class Scenes
         Obj("Point", path.transform, 10, 0, 0);
         Obj("Point", path.transform, 10, 0, 10);
         return path;
+    }
+
+    /// <summary>Prefabs stay out of play under an inactive holder.</summary>
+    static Transform Prefabs()
+    {
+        GameObject prefabs = Obj("Prefabs");
+        prefabs.SetActive(false);
+        return prefabs.transform;
+    }
+
+    /// <summary>The three kinds of enemy, named name1 to name3, and the explosion they leave.</summary>
+    static GameObject[] Enemies(Transform prefabs, string name)
+    {
+        GameObject explosion = Obj("Explosion", prefabs);
+        return new[]
+        {
+            Enemy(name + 1, prefabs, 10, 10, 10, 3f, explosion),
+            Enemy(name + 2, prefabs, 30, 20, 20, 2f, explosion),
+            Enemy(name + 3, prefabs, 50, 30, 30, 1.5f, explosion),
+        };
     }
 
     static GameObject Enemy(string name, Transform parent, int hp, int damage, int gold, float speed, GameObject explosion)
