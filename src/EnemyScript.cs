@@ -31,8 +31,9 @@ public class EnemyScript : MonoBehaviour
 
     public void ReceiveDamage(int damage)
     {
-        // Zero or negative damage is ignored, so a hit can never raise _hp.
-        if (damage > 0)
+        // Zero or negative damage is ignored, so a hit can never raise _hp, and so is a hit on an
+        // enemy already at 0 hp, so one killed by two hits in a frame is killed and paid once.
+        if (damage > 0 && _hp > 0)
         {
             _hp -= damage;
 

@@ -29,7 +29,8 @@ public class EnemyWavesScript : MonoBehaviour
     private void Start(){
     }
     void Update(){
-        if (Input.GetKeyDown(KeyCode.A))
+        // The first A launches the first wave; later ones go through the next-wave check below.
+        if (enemies == null && Input.GetKeyDown(KeyCode.A))
         {
             StartCoroutine(SpawnWave());
         }

@@ -46,6 +46,8 @@ public class FaddingMessage : MonoBehaviour
         Color temp = _panel.color;
         _panel.color = new Color(temp.r,temp.g,temp.b,_alphaImage);
         text.alpha = 1;
+        // A fade still running from the last message would run beside the new one.
+        StopAllCoroutines();
         StartCoroutine(fade());
     }
 }

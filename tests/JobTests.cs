@@ -271,6 +271,12 @@ public class JobTests
         Transform folder = GameObject.Find("Ennemis").transform;
         string[] levels = Enumerable.Range(0, folder.childCount).Select(i => folder.GetChild(i).gameObject.name).ToArray();
         Assert.Equal(new[] { 1, 1, 1, 1, 2, 1, 1, 1, 1, 3 }.Select(l => $"Niveau{l}(Clone)"), levels);
+        // A before the wave is cleared respawns nothing; once its ten are counted killed, A spawns wave 2.
+        Play("key A", "wait 1");
+        Assert.Equal(10, folder.childCount);
+        Find<EnemyWavesScript>().killedEnemies = 10;
+        Play("key A", "wait 0.6");
+        Assert.Equal(new[] { "Niveau1(Clone)", "Niveau2(Clone)" }, new[] { folder.GetChild(10).gameObject.name, folder.GetChild(11).gameObject.name });
     }
 
     [Fact]

@@ -153,6 +153,7 @@ namespace UnityEngine
     {
         public void StartCoroutine(IEnumerator routine) => Engine.Run(new Engine.Routine { owner = this, steps = routine });
         public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
     }
 
     public class Transform : Component
@@ -263,7 +264,7 @@ namespace UnityEngine
 
         public static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<(GameObject obj, float at)> doomed = new List<(GameObject, float)>();
-        static readonly List<Routine> routines = new List<Routine>();
+        internal static readonly List<Routine> routines = new List<Routine>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static double clock;
         static int frame;
@@ -287,7 +288,7 @@ namespace UnityEngine
             foreach (Routine r in routines.ToList())
             {
                 if (!Alive(r.owner)) routines.Remove(r);
-                else if (r.frame < frame && Time.time >= r.until) Run(r);
+                else if (routines.Contains(r) && r.frame < frame && Time.time >= r.until) Run(r);
             }
             foreach (var d in doomed.ToList().Where(d => d.at <= Time.time))
             {
