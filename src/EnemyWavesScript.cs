@@ -76,18 +76,18 @@ public class EnemyWavesScript : MonoBehaviour
             switch (enemies[i])
             {
                 case 1:
-                    GameObject g1=Instantiate(enemyLevel1, new Vector3(0f,0f,0f), Quaternion.identity);
-                    (g1.transform).SetParent(folderEnnemy);
+                    GameObject g1=Instantiate(enemyLevel1, Vector3.zero, Quaternion.identity);
+                    g1.transform.SetParent(folderEnnemy);
                     g1.GetComponent<FollowPath>().SetPath(_path);
                     break;
                 case 2:
-                    GameObject g2=Instantiate(enemyLevel2, new Vector3(0f,0f,0f), Quaternion.identity);
-                    (g2.transform).SetParent(folderEnnemy);
+                    GameObject g2=Instantiate(enemyLevel2, Vector3.zero, Quaternion.identity);
+                    g2.transform.SetParent(folderEnnemy);
                     g2.GetComponent<FollowPath>().SetPath(_path);
                     break;
                 case 3:
-                    GameObject g3=Instantiate(enemyLevel3, new Vector3(0f,0f,0f), Quaternion.identity);
-                    (g3.transform).SetParent(folderEnnemy);
+                    GameObject g3=Instantiate(enemyLevel3, Vector3.zero, Quaternion.identity);
+                    g3.transform.SetParent(folderEnnemy);
                     g3.GetComponent<FollowPath>().SetPath(_path);
                     break;
             

@@ -17,7 +17,7 @@ public class FaddingMessage : MonoBehaviour
         _panel = transform.GetChild(0).GetComponent<Image>();
         Debug.Log("panel : " +_panel.gameObject.name);
         // Keeps the panel's starting alpha so every new message restores the same opacity.
-        _alphaImage = _panel.color[3];
+        _alphaImage = _panel.color.a;
         text = GetComponent<TextMeshProUGUI>();
         // Hidden until ActiveAndFade is called.
         gameObject.SetActive(false);

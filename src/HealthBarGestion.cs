@@ -75,7 +75,7 @@ public class HealthBarGestion : MonoBehaviour
     {
         _life -= dmg;
         // Sets the remaining fraction of life. With 70 of 100 life, this is 1 - 30/100 = 0.7.
-        SetColorOfHealthBar(1 - ((_maxLife - _life)) / (float)_maxLife);
+        SetColorOfHealthBar(1 - (_maxLife - _life) / (float)_maxLife);
         // Defeat shows at zero or below, including overkill damage.
         if (_life <= 0)
         {

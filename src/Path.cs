@@ -10,8 +10,7 @@ public class Path : MonoBehaviour
 
     private void OnDrawGizmos()
     {
-        int Count = _listPoint.Count;
-        for (int i = 0; i < (Count - 1); i++)
+        for (int i = 0; i < (_listPoint.Count - 1); i++)
         {
             Gizmos.DrawLine(_listPoint[i], _listPoint[i + 1]);
         }

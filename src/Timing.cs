@@ -18,7 +18,7 @@ public class Timing : MonoBehaviour
     {
         _time += Time.deltaTime;
         // Shown with one decimal place, so 12.34 is displayed as "12.3".
-        _textMeshPro.text = (System.Math.Round(_time, 1)).ToString();
+        _textMeshPro.text = System.Math.Round(_time, 1).ToString();
     }
     public static float GetTIme()
     {
