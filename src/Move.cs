@@ -36,12 +36,12 @@ public class Move : MonoBehaviour
             Cursor.lockState = CursorLockMode.Confined;
             Cursor.visible = true;
 
-            float rotationX = Input.GetAxis("Mouse X");
-            float rotationZ = Input.GetAxis("Mouse Y");
+            float mouseX = Input.GetAxis("Mouse X");
+            float mouseY = Input.GetAxis("Mouse Y");
 
             // Mouse X is negated so that moving right increases yaw, and moving the mouse up
             // lowers pitch.
-            Vector3 mouvement = new Vector3(rotationZ, rotationX * -1.0f, 0);
+            Vector3 mouvement = new Vector3(mouseY, mouseX * -1.0f, 0);
 
             Vector3 rotation = new Vector3(_head.eulerAngles.x, transform.eulerAngles.y, _head.eulerAngles.z) - (mouvement * _speedRotation);
             

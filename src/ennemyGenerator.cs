@@ -3,7 +3,7 @@ using UnityEngine;
 public class ennemyGenerator : MonoBehaviour
 {
     [SerializeField]private float _generationSpeed = 2f;
-    float i;
+    float nbrEnnemy;
     public GameObject ennemy;
 
 
@@ -25,8 +25,8 @@ public class ennemyGenerator : MonoBehaviour
             // The first enemy appears after one interval, not at start.
             yield return new WaitForSeconds(_generationSpeed);
             GameObject newEnnemy = Instantiate(ennemy, gameObject.transform.position,gameObject.transform.rotation);
-            newEnnemy.name = "Ennemi " + i.ToString();
-            i++ ;
+            newEnnemy.name = "Ennemi " + nbrEnnemy.ToString();
+            nbrEnnemy++ ;
         }
     }
 }
